@@ -1,0 +1,31 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+// Plays the game as a person would: the host program started, the commands typed on its standard input, the screen read back.
+public static class Game
+{
+	public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+
+	public static string Play(string prefs, string commands)
+	{
+		var start = new ProcessStartInfo("dotnet", "\"" + typeof(Host.Program).Assembly.Location + "\"")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			WorkingDirectory = Path.GetTempPath(),
+		};
+		start.Environment["PLAYER_PREFS"] = prefs;
+		using Process host = Process.Start(start);
+		var log = host.StandardError.ReadToEndAsync();
+		var screen = host.StandardOutput.ReadToEndAsync();
+		host.StandardInput.Write(commands + "\nquit\n");
+		host.StandardInput.Close();
+		host.WaitForExit();
+		string tail = log.Result.Length > 3000 ? log.Result.Substring(log.Result.Length - 3000) : log.Result;
+		Assert.True(host.ExitCode == 0, "the host failed:\n" + tail);
+		return screen.Result;
+	}
+}
