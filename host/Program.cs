@@ -188,7 +188,8 @@ namespace Host
 			TextMesh text = o.GetComponent<TextMesh>();
 			if (text != null)
 				Console.WriteLine("  text \"" + text.text.Replace("\n", " / ") + "\", " + text.color);
-			Console.WriteLine("  " + string.Join(", ", o.GetComponents<Component>().Skip(1).Select(Describe)));
+			if (o.GetComponents<Component>().Length > 1)
+				Console.WriteLine("  " + string.Join(", ", o.GetComponents<Component>().Skip(1).Select(Describe)));
 		}
 
 		static string Describe(Component c)

@@ -1,12 +1,18 @@
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Plays the game as a person would: the host program started, the commands typed on its standard input, the screen read back.
 public static class Game
 {
 	public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+
+	// What each show printed that begins so: a screen ("scene") or an object ("NAME:").
+	public static List<string> Shown(string screen, string start) => Regex.Split(screen, @"\n(?=\S)").Where(b => b.StartsWith(start)).ToList();
 
 	public static string Play(string prefs, string commands)
 	{

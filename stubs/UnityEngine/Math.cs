@@ -48,7 +48,8 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object other) => other is Vector3 v && this == v;
 		public override int GetHashCode() => V.GetHashCode();
-		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+		public override string ToString() => $"({R(x):F2}, {R(y):F2}, {R(z):F2})";
+		static float R(float v) => MathF.Round(v, 2) + 0f;
 	}
 
 	public struct Quaternion
