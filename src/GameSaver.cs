@@ -92,7 +92,7 @@ public class GameSaver
 		}
 		if (!PlayerPrefs.HasKey (Encrypt("alias"))) {
 			Save ("alias", "Player");
-			change = true; // Updates Alias
+			change = false; // A first run: the menu asks for an alias
 		}
 		if (!PlayerPrefs.HasKey (Encrypt("SoundFX"))) {
 			Save ("SoundFX", "1");

@@ -11,6 +11,21 @@ public static class Game
 {
 	public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 
+	// Saved settings as a later launch finds them, written through GameSaver.
+	public static string Saved(params (string name, string value)[] values)
+	{
+		lock (typeof(Game))
+		{
+			string prefs = NewPrefs();
+			Environment.SetEnvironmentVariable("PLAYER_PREFS", prefs);
+			UnityEngine.PlayerPrefs.Load();
+			GameSaver.Instance.Setup();
+			foreach (var (name, value) in values)
+				GameSaver.Instance.Save(name, value);
+			return prefs;
+		}
+	}
+
 	// What each show printed that begins so: a screen ("scene") or an object ("NAME:").
 	public static List<string> Shown(string screen, string start) => Regex.Split(screen, @"\n(?=\S)").Where(b => b.StartsWith(start)).ToList();
 

@@ -16,7 +16,7 @@ public class MenuTests
 	[Fact]
 	public void RightAndLeftScrollThreeUnitsAStepWithinTheFiveColumns()
 	{
-		var menu = Game.Shown(Game.Play(Game.NewPrefs(), "wait 3\ntap Right\nwait 3\nshow MenuItems\ntap Left\ntap Left\nwait 3\nshow MenuItems\n"
+		var menu = Game.Shown(Game.Play(Game.Saved(), "wait 3\ntap Right\nwait 3\nshow MenuItems\ntap Left\ntap Left\nwait 3\nshow MenuItems\n"
 			+ "tap Right\ntap Right\ntap Right\ntap Right\ntap Right\nwait 3\nshow MenuItems"), "MenuItems:");
 		Assert.Contains("position (-3.00, 0.00, 0.00)", menu[0]);
 		Assert.Contains("position (0.00, 0.00, 0.00)", menu[1]);
@@ -26,7 +26,7 @@ public class MenuTests
 	[Fact]
 	public void MultiplayerSignsInAndRaisesTheRowThatBackOrTheBackButtonLowers()
 	{
-		string screen = Game.Play(Game.NewPrefs(), "wait 3\ntap Multiplayer\nwait 3\nshow\nshow MenuItems\ntap Back\nwait 3\nshow\nshow MenuItems\n"
+		string screen = Game.Play(Game.Saved(), "wait 3\ntap Multiplayer\nwait 3\nshow\nshow MenuItems\ntap Back\nwait 3\nshow\nshow MenuItems\n"
 			+ "tap Multiplayer\nwait 3\nclick 1100 690\nwait 3\nshow MenuItems");
 		var screens = Game.Shown(screen, "scene");
 		var menu = Game.Shown(screen, "MenuItems:");
@@ -41,7 +41,7 @@ public class MenuTests
 	[Fact]
 	public void TheLookedAtItemGrowsAndTurnsWhileTheOthersFadeWithTheirDistance()
 	{
-		string screen = Game.Play(Game.NewPrefs(), "wait 3\nshow Tutorial\nshow Multiplayer\nshow FreeFly\ntap Right\nwait 3\nshow Tutorial");
+		string screen = Game.Play(Game.Saved(), "wait 3\nshow Tutorial\nshow Multiplayer\nshow FreeFly\ntap Right\nwait 3\nshow Tutorial");
 		var tutorial = Game.Shown(screen, "Tutorial:");
 		Assert.Contains("scale (1.11", tutorial[0]);
 		Assert.DoesNotContain("rotation (0.00, 0.00, 0.00)", tutorial[0]);
@@ -55,6 +55,30 @@ public class MenuTests
 	[Fact]
 	public void ExitEndsTheProgram()
 	{
-		Assert.Equal("", Game.Play(Game.NewPrefs(), "wait 3\ntap Exit\nshow"));
+		Assert.Equal("", Game.Play(Game.Saved(), "wait 3\ntap Exit\nshow"));
+	}
+}
+
+public class PlayGamesMenuTests
+{
+	[Fact]
+	public void SignInAndOutThroughTheButtonAndShowTheLeaderboardsAndAchievements()
+	{
+		string screen = Game.Play(Game.Saved(), "wait 3\nclick 100 690\nwait 0.1\nshow\nclick 100 30\ntap Leaderboards\ntap Achievements\nclick 100 690\nwait 0.1\nshow");
+		var screens = Game.Shown(screen, "scene");
+		Assert.Contains("signOutText: Sign Out", screens[0]);
+		Assert.Equal(2, Game.Shown(screen, "Play Games leaderboards: none").Count);
+		Assert.Contains("Play Games achievements: none", screen);
+		Assert.Contains("signOutText: Sign In", screens[1]);
+	}
+
+	[Fact]
+	public void ThreeSecondsInAchievementsUnlockFromTheSavedStatsAndTheScoreLineShowsThem()
+	{
+		string prefs = Game.Saved(("kills", "20"), ("wins", "1"), ("tutorial", "1"), ("kill3achievement", "1"), ("bestTime", "34.5"));
+		string screen = Game.Play(prefs, "wait 5.4\nshow\nwait 0.2\ntap Achievements");
+		Assert.Contains("scoreText: Ships Destroyed: 20 | Wins: 1", screen);
+		Assert.DoesNotContain("Play Games: achievement", screen.Substring(0, screen.IndexOf("scoreText")));
+		Assert.Contains("Play Games achievements: ACHIEVEMENT_ID_KILL_20, ACHIEVEMENT_ID_KILL_3, ACHIEVEMENT_ID_KILL_ONE, ACHIEVEMENT_ID_TIME_TRIAL, ACHIEVEMENT_ID_TUTORIAL, ACHIEVEMENT_ID_WIN_ONE", screen);
 	}
 }
