@@ -272,7 +272,7 @@ namespace Host
 				Solid("Ring" + i, 8, true, null, 0, 0, 50 * i, "Ring");
 			for (int i = 0; i < 3; i++)
 				Add<ExplodeAsteroid>(Solid("Asteroid" + (i + 1), 4, false, null, 0, 0, 650 + 10 * i, "MiniAsteroid"));
-			Solid("Wall", 20, false, null, 100, 0, 25, "LevelCollider");
+			Solid("Wall", 20, false, null, 100, 0, 45, "LevelCollider");
 		}
 
 		static void FreeFlight()

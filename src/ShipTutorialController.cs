@@ -170,7 +170,7 @@ public class ShipTutorialController : MonoBehaviour
 			fireSide = false;
 		} else {
 			if (soundFX)
-				rightLaserSound.Play ();
+				leftLaserSound.Play ();
 			if (Physics.Raycast (leftNozzel.position, leftNozzel.forward, out hit, range)) {
 			
 				CreateLaser (leftNozzel, hit.point);
@@ -184,7 +184,7 @@ public class ShipTutorialController : MonoBehaviour
 
 
 			} else {
-				CreateLaser (leftNozzel, leftNozzel.position + range * rightNozzel.forward);
+				CreateLaser (leftNozzel, leftNozzel.position + range * leftNozzel.forward);
 			}
 			fireSide = true;
 		}
@@ -276,6 +276,13 @@ public class ShipTutorialController : MonoBehaviour
 	{
 		Cardboard.SDK.Recenter ();
 		guide.Recentered ();
+	}
+
+	void OnTriggerEnter (Collider col)
+	{
+		if (col.gameObject.tag == "Ring") {
+			PassedRing ();
+		}
 	}
 
 	public void PassedRing ()
