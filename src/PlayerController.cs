@@ -44,6 +44,9 @@ public class PlayerController : MonoBehaviour {
 
 		alertSound = transform.FindChild("AudioAlert").GetComponent<CardboardAudioSource>();
 		crashSound = transform.FindChild("AudioCrash").GetComponent<CardboardAudioSource>();
+		zapSound = transform.FindChild("AudioZap").GetComponent<CardboardAudioSource>();
+		musicLeft = transform.FindChild("MusicLeft").GetComponent<CardboardAudioSource>();
+		musicRight = transform.FindChild("MusicRight").GetComponent<CardboardAudioSource>();
 
 		alias = GameSaver.Instance.Load ("alias");
         // Head tracking steers only when the saved "VR" value is "1"; any other value uses tilt
@@ -58,8 +61,6 @@ public class PlayerController : MonoBehaviour {
         }
 
 		if (GameSaver.Instance.Load ("Music") == "0") {
-			// musicLeft and musicRight are never assigned in this class, so this is reached only
-			// when a muted setting is saved.
 			musicLeft.mute = true;
 			musicRight.mute = true;
 		}
@@ -186,8 +187,6 @@ public class PlayerController : MonoBehaviour {
 						gameManager.GetComponent<GameContoller>().CollisionDamage();
 					}
 					if(col.gameObject.tag == "BarrierCollider" && canPlaySound){
-						// zapSound is never assigned in this class, so this line depends on it
-						// being set up first.
 						zapSound.Play();
 					}
 					if(col.gameObject.tag == "ShipCollider" && canPlaySound){

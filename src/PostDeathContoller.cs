@@ -46,7 +46,7 @@ public class PostDeathContoller : MonoBehaviour
 		// Every ID in players needs an entry here, or the lookup in Update and LerpCamera throws;
 		// only objects tagged "Enemy" at Start are registered.
 		camTransforms = new Dictionary<string, Transform> (players.Count);
-		camTransforms [gameObject.GetComponent<HealthController> ().getID ()] = cardboardTrasform;
+		camTransforms [gameObject.GetComponent<HealthController> ().getID ()] = gameObject.GetComponent<PlayerController> ().camTransform;
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
 		foreach (GameObject i in enemies) {
 			camTransforms [i.GetComponent<EnemyController> ().myID] = i.GetComponent<EnemyController> ().camTransform;

@@ -25,7 +25,7 @@ public class StartButton : MonoBehaviour {
 			manager.GetComponent<GameContoller> ().sendMyStatus (true);
 		} else {
 			GetComponent<TextMesh> ().color = Color.white;
-			manager.GetComponent<GameContoller> ().sendMyStatus (true);
+			manager.GetComponent<GameContoller> ().sendMyStatus (false);
 
 		}
 	}

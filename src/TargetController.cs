@@ -18,8 +18,8 @@ public class TargetController : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Offset is in world space but assigned as world position, clamped to length 3.
-		transform.position = Vector3.ClampMagnitude (myEnemyTransform.position - localPlayer.position, 3);
+		// The world offset toward the enemy, clamped to length 3, is added to the parent's position.
+		transform.position = localPlayer.position + Vector3.ClampMagnitude (myEnemyTransform.position - localPlayer.position, 3);
 	}
 
 	public Transform EnemyTransform {
