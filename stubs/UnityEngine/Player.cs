@@ -122,7 +122,7 @@ namespace UnityEngine
 		// Two colliders of different roots that begin to overlap tell the scripts on each collider's object and its root.
 		static void Contacts()
 		{
-			var colliders = Live<Collider>().Where(c => !c.destroyed).ToList();
+			var colliders = Live<Collider>().ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
