@@ -57,7 +57,7 @@ public class FreeFlightTests
 		Assert.Equal(25, Z(player[3]) - Z(player[2]), 0);
 	}
 
-	static float Z(string shown) => float.Parse(shown.Split("position (")[1].Split(")")[0].Split(", ")[2]);
+	static float Z(string shown) => Game.Position(shown)[2];
 
 	[Fact]
 	public void PassingARingAgainCountsItOnceWhileTheHudFollowsTheTimeBand()

@@ -29,6 +29,9 @@ public static class Game
 	// What each show printed that begins so: a screen ("scene") or an object ("NAME:").
 	public static List<string> Shown(string screen, string start) => Regex.Split(screen, @"\n(?=\S)").Where(b => b.StartsWith(start)).ToList();
 
+	// The world position that show printed for an object.
+	public static float[] Position(string shown) => shown.Split("position (")[1].Split(")")[0].Split(", ").Select(float.Parse).ToArray();
+
 	public static string Play(string prefs, string commands)
 	{
 		var start = new ProcessStartInfo("dotnet", "\"" + typeof(Host.Program).Assembly.Location + "\"")

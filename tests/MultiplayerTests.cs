@@ -6,8 +6,6 @@ public class MultiplayerTests
 	const string Lobby = "wait 3\ntap Multiplayer\ntap Quickmatch\n";
 	const string Match = Lobby + "join p2 Bob\nwait 3\n";
 
-	static float[] Position(string shown) => shown.Split("position (")[1].Split(")")[0].Split(", ").Select(float.Parse).ToArray();
-
 	[Fact]
 	public void AQuickmatchLobbyConnectsWhenAPlayerJoinsAndLoadsTheMatch()
 	{
@@ -78,9 +76,9 @@ public class MultiplayerTests
 		string screen = Game.Play(Game.Saved(), Match + "press StartText\nmsg p2 1 R T\nwait 1\nshow\nmsg p2 1 U 30.0 0.0 150.0 1.0 0.0 0.0 0.0\nwait 0.08\nshow Opponent(Clone)\n"
 			+ "wait 0.2\nshow Opponent(Clone)\nshow Target(Clone)\nshow Head\nshow RadarPointer(Clone)");
 		Assert.Matches(@"sent 1 U .* \(x[67],", Game.Shown(screen, "scene")[0]);
-		Assert.InRange(Position(Game.Shown(screen, "Opponent(Clone):")[0])[0], 10, 20);
-		Assert.InRange(Position(Game.Shown(screen, "Opponent(Clone):")[1])[0], 27, 30);
-		float[] target = Position(Game.Shown(screen, "Target(Clone):")[0]), head = Position(Game.Shown(screen, "Head:")[0]);
+		Assert.InRange(Game.Position(Game.Shown(screen, "Opponent(Clone):")[0])[0], 10, 20);
+		Assert.InRange(Game.Position(Game.Shown(screen, "Opponent(Clone):")[1])[0], 27, 30);
+		float[] target = Game.Position(Game.Shown(screen, "Target(Clone):")[0]), head = Game.Position(Game.Shown(screen, "Head:")[0]);
 		Assert.Equal(3, System.MathF.Sqrt(target.Zip(head, (a, b) => (a - b) * (a - b)).Sum()), 1);
 		Assert.True(target[2] > head[2]);
 		Assert.Contains("RadarPointer(Clone): active", screen);
@@ -97,7 +95,7 @@ public class MultiplayerTests
 		Assert.Contains("texture Trail_High", Game.Shown(screen, "Trail:")[0]);
 		Assert.Contains("PlayerController off", Game.Shown(screen, "Player(Clone):")[0]);
 		Assert.Contains("position (0.00, 0.50, 150.00)", Game.Shown(screen, "CardboardMain:")[0]);
-		float[] rig = Position(Game.Shown(screen, "CardboardMain:")[1]), ship = Position(Game.Shown(screen, "Player(Clone):")[1]);
+		float[] rig = Game.Position(Game.Shown(screen, "CardboardMain:")[1]), ship = Game.Position(Game.Shown(screen, "Player(Clone):")[1]);
 		Assert.Equal(ship[0], rig[0], 1);
 		Assert.Equal(ship[2], rig[2], 1);
 		foreach (string text in new[] { "Name1: Ace", "Score1: 0", "Name2: Bob", "Score2: 2", "Name3: Cy", "Score3: -1" })
