@@ -93,12 +93,16 @@ namespace Host
 		static void Fill(Component c, GameObject parent = null, string tag = "Untagged")
 		{
 			foreach (FieldInfo f in c.GetType().GetFields())
-				if (f.GetValue(c) == null && f.FieldType == typeof(TextMesh))
+			{
+				if (f.GetValue(c) != null)
+					continue;
+				if (f.FieldType == typeof(TextMesh))
 					f.SetValue(c, Text(f.Name, "", parent, tag));
-				else if (f.GetValue(c) == null && f.FieldType == typeof(Texture2D))
+				else if (f.FieldType == typeof(Texture2D))
 					f.SetValue(c, new Texture2D(1, 1) { name = f.Name });
-				else if (f.GetValue(c) == null && f.FieldType == typeof(GUISkin))
+				else if (f.FieldType == typeof(GUISkin))
 					f.SetValue(c, new GUISkin());
+			}
 		}
 
 		// The Cardboard rig: its head, the main camera and the two eyes, the reticle; and the on-screen sticks.

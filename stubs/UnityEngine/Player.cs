@@ -122,19 +122,19 @@ namespace UnityEngine
 		// Two colliders of different roots that begin to overlap tell the scripts on each collider's object and its root.
 		static void Contacts()
 		{
-			var colliders = Live<Collider>().ToList();
+			var colliders = Live<Collider>().Select(c => (c, position: c.transform.position, radius: c.worldRadius, root: c.transform.root)).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
-					Collider a = colliders[i], b = colliders[j];
-					if (a.transform.root == b.transform.root || (a.transform.position - b.transform.position).magnitude >= a.worldRadius + b.worldRadius)
+					var (a, b) = (colliders[i], colliders[j]);
+					if (a.root == b.root || (a.position - b.position).magnitude >= a.radius + b.radius)
 						continue;
-					now.Add((a, b));
-					if (!contacts.Contains((a, b)))
+					now.Add((a.c, b.c));
+					if (!contacts.Contains((a.c, b.c)))
 					{
-						Touch(a, b);
-						Touch(b, a);
+						Touch(a.c, b.c);
+						Touch(b.c, a.c);
 					}
 				}
 			contacts.Clear();
