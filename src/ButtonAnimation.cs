@@ -11,8 +11,8 @@ public class ButtonAnimation : MonoBehaviour {
 	void Start () {
 		// The intended full size, grown toward over _timePerUpdate seconds.
 		originalVector = transform.localScale;
-		// Set acts on a copy of localScale, so this leaves the transform's scale unchanged.
-		transform.localScale.Set (originalVector.x, 0, originalVector.z);
+		// Starts flat.
+		transform.localScale = new Vector3 (originalVector.x, 0, originalVector.z);
 		_startTime = Time.time;
 	}
 	
@@ -20,7 +20,7 @@ public class ButtonAnimation : MonoBehaviour {
 	void Update () {
 		float lerp = (Time.time - _startTime) / _timePerUpdate;
 		if (lerp <= 1) {
-			transform.localScale.Set(originalVector.x, lerp * originalVector.y, originalVector.z);
+			transform.localScale = new Vector3 (originalVector.x, lerp * originalVector.y, originalVector.z);
 		}
 	}
 

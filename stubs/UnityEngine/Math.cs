@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public float magnitude => V.Length();
 		public Vector3 normalized => magnitude > 1e-6f ? this / magnitude : zero;
-		public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static float Magnitude(Vector3 v) => v.magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => SN.Vector3.Dot(a.V, b.V);
