@@ -22,8 +22,8 @@ public class CircleScaler : MonoBehaviour {
 	void Update () {
 		// Before the first ScaleCircleBackground call the start time is zero, so the lerp runs
 		// from game start toward a destination of 0.
-		xyLerp = ((Time.time - xyStartScaleTime) / xyScaleTime);
-		if (xyLerp < 1) {
+		xyLerp = Mathf.Min (1, (Time.time - xyStartScaleTime) / xyScaleTime);
+		if (xyLerp <= 1) {
 			xyFinalScale = (xyLerp * xyDestinationScale) + ((1 - xyLerp) * xyCurrentScale);
 			transform.GetComponent<RectTransform>().localScale = new Vector3 (xyFinalScale, xyFinalScale, 1);
 		}

@@ -21,8 +21,8 @@ public class OvalScaler : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		xyLerp = (Time.time - xyStartScaleTime) / xyScaleTime;
-		if (xyLerp < 1) {
+		xyLerp = Mathf.Min (1, (Time.time - xyStartScaleTime) / xyScaleTime);
+		if (xyLerp <= 1) {
 			// Linear blend from xyCurrentScale to xyDestinationScale; at 0.1 s of 0.2 s, going
 			// from 0 to 1 gives 0.5.
 			xyFinalScale = xyLerp * xyDestinationScale + (1 - xyLerp) * xyCurrentScale;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's value types (Vector2, Vector3, Quaternion, Color, Rect, Ray, LayerMask); the maths hands on to System.Numerics.
+// Stand-in for UnityEngine's value types (Vector2, Vector3, Quaternion, Color, Rect, Ray, LayerMask) and Mathf; the maths hands on to System.Numerics.
 using System;
 using SN = System.Numerics;
 
@@ -145,5 +145,10 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		public int value;
+	}
+
+	public static class Mathf
+	{
+		public static float Min(float a, float b) => Math.Min(a, b);
 	}
 }
