@@ -87,7 +87,9 @@ namespace Host
 					CrossPlatformInputManager.axes[w[1]] = F(2);
 					break;
 				case "button":
-					Once(() => CrossPlatformInputManager.buttonsDown.Add(w[1]), CrossPlatformInputManager.buttonsDown.Clear);
+					// The finger on the on-screen button, when it is shown, lifts at the next frame.
+					Clickable held = GameObject.Find(w[1])?.GetComponent<Clickable>();
+					Once(() => { CrossPlatformInputManager.buttonsDown.Add(w[1]); held?.Hold(true); }, () => { CrossPlatformInputManager.buttonsDown.Clear(); held?.Invoke(nameof(Clickable.Release), 0); });
 					break;
 				case "join":
 					if (!PlayGamesPlatform.Instance.RealTime.Join(w[1], Rest(2)))
@@ -199,6 +201,8 @@ namespace Host
 				state += (a.isPlaying ? " playing" : "") + (a.mute ? " muted" : "");
 			if (c is ParticleSystem p && p.isPlaying)
 				state += " playing";
+			if (c is UnityEngine.UI.Image i)
+				state += " " + i.color;
 			return c.GetType().Name + state;
 		}
 	}

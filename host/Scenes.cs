@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 
 namespace Host
@@ -12,13 +13,24 @@ namespace Host
 		public MonoBehaviour target;
 		public string click;
 		public object[] args;
+		// Told true and false through its method toggle: a button's background while the button is gazed at, a stick button's tint while it is held.
+		public MonoBehaviour toggled;
+		public string toggle;
 
-		public void Press() => Call(click, args);
-		public void Gaze(bool on) => Call(on ? "onGaze" : "offGaze", null, on ? "OnGazed" : "OffGaze");
+		public void Press() => Call(target, click, args);
 
-		void Call(string method, object[] arguments, string other = null)
+		public void Gaze(bool on)
 		{
-			MethodInfo m = method == null ? null : target.GetType().GetMethod(method) ?? (other == null ? null : target.GetType().GetMethod(other));
+			Call(target, on ? "onGaze" : "offGaze", null, on ? "OnGazed" : "OffGaze");
+			Hold(on);
+		}
+
+		public void Hold(bool on) => Call(toggled, toggle, new object[] { on });
+		public void Release() => Hold(false);
+
+		static void Call(MonoBehaviour target, string method, object[] arguments, string other = null)
+		{
+			MethodInfo m = method == null || target == null ? null : target.GetType().GetMethod(method) ?? (other == null ? null : target.GetType().GetMethod(other));
 			m?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, arguments, null);
 		}
 	}
@@ -80,6 +92,25 @@ namespace Host
 			return button.gameObject;
 		}
 
+		// A UI object, whose transform is a RectTransform.
+		static GameObject UI(string name, GameObject parent)
+		{
+			var o = new GameObject(name, typeof(RectTransform));
+			o.transform.parent = parent.transform;
+			return o;
+		}
+
+		static GameObject Toggles(GameObject button, MonoBehaviour toggled, string toggle)
+		{
+			Clickable c = button.GetComponent<Clickable>() ?? Add<Clickable>(button);
+			c.toggled = toggled;
+			c.toggle = toggle;
+			return button;
+		}
+
+		// A gazed button's background (CircleScaler, OvalScaler), which the event trigger scales in while the button is looked at.
+		static GameObject Scaled<T>(GameObject button) where T : MonoBehaviour, new() => Toggles(button, Add<T>(UI(button.name + "Background", button)), "ScaleCircleBackground");
+
 		static CardboardAudioSource Audio(string name, GameObject parent = null) => Add<CardboardAudioSource>(Obj(name, parent));
 
 		static GameObject Prefab<T>(string name) where T : Component, new()
@@ -105,8 +136,8 @@ namespace Host
 			}
 		}
 
-		// The Cardboard rig: its head, the main camera and the two eyes, the reticle; and the on-screen sticks.
-		static Camera Rig(GameObject parent)
+		// The Cardboard rig: its head, the main camera and the two eyes, the reticle; and the on-screen sticks with their button.
+		static Camera Rig(GameObject parent, string button)
 		{
 			GameObject head = Obj("Head", Obj("CardboardMain", parent), tag: "Local");
 			Add<CardboardHead>(head);
@@ -119,7 +150,9 @@ namespace Host
 				Add<BloomOptimized>(eye).enabled = false;
 			}
 			Mesh("Reticle", head, 0, 0, 2);
-			Obj("MobileSingleStickControl");
+			GameObject pressed = UI(button, Obj("MobileSingleStickControl"));
+			Add<Image>(pressed);
+			Toggles(pressed, Add<GUIButtonPressed>(pressed), "onPresed");
 			return main;
 		}
 
@@ -228,7 +261,7 @@ namespace Host
 			enemy.targetPrefab = Prefab<TargetController>("Target");
 			game.opponentPrefab = Engine.Prefab(opponent);
 
-			Rig(null);
+			Rig(null, "Fire");
 			Add<WaitingText>(Text("StatusText", "").gameObject);
 			StartButton ready = Add<StartButton>(Text("StartText", "Ready").gameObject);
 			ready.player = game.playerPrefab;
@@ -248,11 +281,11 @@ namespace Host
 			ShipTutorialController control = Add<ShipTutorialController>(ship);
 			TutorialGuide guide = Add<TutorialGuide>(Obj("Guide"));
 			guide.instruction = Text("Instruction", "").gameObject;
-			guide.next = Click(Text("Next", "Next"), guide, "NextIndex", true);
-			guide.back = Click(Text("Back", "Back"), guide, "NextIndex", false);
-			guide.play = Click(Text("Play", "Play"), guide, "StartPlaying");
-			guide.exit = Click(Text("Exit", "Exit"), guide, "EndGame");
-			guide.retryButton = Click(Text("Retry", "Retry"), guide, "Retry");
+			guide.next = Scaled<CircleScaler>(Click(Text("Next", "Next"), guide, "NextIndex", true));
+			guide.back = Scaled<CircleScaler>(Click(Text("Back", "Back"), guide, "NextIndex", false));
+			guide.play = Scaled<OvalScaler>(Click(Text("Play", "Play"), guide, "StartPlaying"));
+			guide.exit = Scaled<OvalScaler>(Click(Text("Exit", "Exit"), guide, "EndGame"));
+			guide.retryButton = Scaled<OvalScaler>(Click(Text("Retry", "Retry"), guide, "Retry"));
 			guide.exit.SetActive(false);
 			guide.retryButton.SetActive(false);
 			guide.player = ship;
@@ -270,8 +303,8 @@ namespace Host
 			control.pointer = Engine.Prefab(Mesh("RadarPointer"));
 			control.deathMarker = Engine.Prefab(Mesh("DeathMarker"));
 			Mesh("Ship_UI", ship, 0, 0, 0.5f);
-			Click(Text("Recenter", "Recenter", ship), control, "Recentre");
-			Rig(ship);
+			Scaled<OvalScaler>(Click(Text("Recenter", "Recenter", ship), control, "Recentre"));
+			Rig(ship, "Fire");
 			for (int i = 1; i <= 4; i++)
 				Solid("Ring" + i, 8, true, null, 0, 0, 50 * i, "Ring");
 			for (int i = 0; i < 3; i++)
@@ -296,7 +329,7 @@ namespace Host
 			manager.smoke = Obj("Smoke", player);
 			Add<ParticleSystem>(manager.smoke);
 			manager.smoke.SetActive(false);
-			Camera camera = Rig(player);
+			Camera camera = Rig(player, "Boost");
 			manager.helpText = Text("HelpText", "Look at Start and pull the trigger");
 			manager.crashedDisplay = Text("CrashedDisplay", "");
 			Text("DescriptionText", "Fly through the rings as fast as you can");

@@ -101,12 +101,13 @@ namespace UnityEngine
 		public Transform transform { get; }
 		internal readonly List<Component> components = new List<Component>();
 
-		public GameObject(string name) : this(name, true) { }
+		// Of the components named, only a RectTransform is taken: it stands as the object's transform.
+		public GameObject(string name, params Type[] components) : this(name, true, components.Contains(typeof(RectTransform))) { }
 
-		internal GameObject(string name, bool inScene)
+		internal GameObject(string name, bool inScene, bool rect = false)
 		{
 			this.name = name;
-			transform = new Transform { gameObject = this };
+			transform = rect ? new RectTransform { gameObject = this } : new Transform { gameObject = this };
 			components.Add(transform);
 			if (inScene)
 				Engine.objects.Add(this);
