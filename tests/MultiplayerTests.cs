@@ -4,7 +4,7 @@ using Xunit;
 public class MultiplayerTests
 {
 	const string Lobby = "wait 3\ntap Multiplayer\ntap Quickmatch\n";
-	const string Match = Lobby + "join p2 Bob\nwait 3\n";
+	internal const string Match = Lobby + "join p2 Bob\nwait 3\n";
 
 	[Fact]
 	public void AQuickmatchLobbyConnectsWhenAPlayerJoinsAndLoadsTheMatch()
