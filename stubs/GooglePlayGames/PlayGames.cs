@@ -52,9 +52,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 		void OnRoomSetupProgress(float percent);
 		void OnRoomConnected(bool success);
 		void OnLeftRoom();
-		void OnParticipantLeft(Participant participant);
 		void OnPeersConnected(string[] participantIds);
-		void OnPeersDisconnected(string[] participantIds);
 		void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data);
 	}
 }
@@ -117,7 +115,6 @@ namespace GooglePlayGames
 		{
 			public bool authenticated { get; set; }
 			public string userName => "Player";
-			public string id => "p1";
 
 			public void Authenticate(Action<bool> callback)
 			{

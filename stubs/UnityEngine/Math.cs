@@ -10,7 +10,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:F2}, {y:F2})";
 	}
 
 	public struct Vector3
@@ -144,7 +143,6 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		public int value;
 	}
 
 	public static class Mathf

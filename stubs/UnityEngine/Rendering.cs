@@ -44,8 +44,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public readonly Vector3[] positions = new Vector3[2];
-		public void SetPosition(int index, Vector3 position) => positions[index] = position;
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public class Material : Object
