@@ -5,6 +5,8 @@ using Xunit;
 
 public class SettingsTests
 {
+	const string Settings = "wait 3\ntap Right\ntap Right\ntap Right\nwait 1\ntap Settings\n";
+
 	[Fact]
 	public void SetupSavesTheDefaultsAndTheNextLaunchReadsWhatWasSaved()
 	{
@@ -30,9 +32,11 @@ public class SettingsTests
 	public void TheFirstRunAsksForAnAliasBeforeTheMenuTakesTaps()
 	{
 		string prefs = Game.NewPrefs();
-		var first = Game.Shown(Game.Play(prefs, "wait 3\ntap Settings\nwait 0.2\nshow\ntype 600 310 Bob\nclick 640 460\ntap Settings\nwait 0.2\nshow"), "scene");
+		File.WriteAllText(prefs, "");
+		string screen = Game.Play(prefs, "wait 3\ntap Right\nwait 1\nshow\nshow MenuItems\ntype 600 310 Bob\nclick 640 460\n" + Settings + "wait 0.2\nshow");
+		var first = Game.Shown(screen, "scene");
 		Assert.Contains("aliasSetupText: Enter an alias:", first[0]);
-		Assert.DoesNotContain("qualityText", first[0]);
+		Assert.Contains("position (0.00, 0.00, 0.00)", Game.Shown(screen, "MenuItems:")[0]);
 		Assert.Contains("gui field 640,252 486x65 \"Bob\"", first[1]);
 		string later = Game.Play(prefs, "wait 3\nshow");
 		Assert.DoesNotContain("Enter an alias:", later);
@@ -42,8 +46,8 @@ public class SettingsTests
 	public void SettingsAreSavedAndThereAfterARestart()
 	{
 		string prefs = Game.Saved();
-		Game.Play(prefs, "wait 3\ntap Settings\nclick 1000 170\nclick 500 390\nclick 900 390\ntype 800 280 Robert\nclick 640 640");
-		string screen = Game.Play(prefs, "wait 3\nshow Camera\ntap Settings\nwait 0.1\nshow");
+		Game.Play(prefs, Settings + "click 1000 170\nclick 500 390\nclick 900 390\ntype 800 280 Robert\nclick 640 640");
+		string screen = Game.Play(prefs, "wait 3\nshow Camera\n" + Settings + "wait 0.1\nshow");
 		Assert.Contains("CardboardAudioListener off", Game.Shown(screen, "Camera:")[0]);
 		string settings = Game.Shown(screen, "scene")[0];
 		Assert.Contains("gui texture 832,144 256x65 qualityTrue", settings);
@@ -55,7 +59,7 @@ public class SettingsTests
 	[Fact]
 	public void TheQualityButtonsSelectOneAtATimeAndApplyIt()
 	{
-		string settings = Game.Play(Game.Saved(), "wait 3\ntap Settings\nclick 300 170\nclick 1000 170\nwait 0.1\nshow");
+		string settings = Game.Play(Game.Saved(), Settings + "click 300 170\nclick 1000 170\nwait 0.1\nshow");
 		Assert.Contains(", quality 3,", settings);
 		Assert.Single(Regex.Matches(settings, "gui texture .* qualityTrue"));
 		Assert.Contains("gui texture 832,144 256x65 qualityTrue", settings);
@@ -64,7 +68,7 @@ public class SettingsTests
 	[Fact]
 	public void BloomIsRefusedInVrAndTurnedOffWhenVrComesBack()
 	{
-		string screen = Game.Play(Game.Saved(), "wait 3\ntap Settings\nclick 300 280\nwait 0.1\nshow\nclick 640 640\n"
+		string screen = Game.Play(Game.Saved(), Settings + "click 300 280\nwait 0.1\nshow\nclick 640 640\n"
 			+ "click 1100 30\ntap Settings\nclick 300 280\nwait 0.1\nshow Camera\nclick 640 640\nclick 1100 30\nwait 0.1\nshow\nshow Camera");
 		var screens = Game.Shown(screen, "scene");
 		var camera = Game.Shown(screen, "Camera:");
@@ -77,7 +81,7 @@ public class SettingsTests
 	[Fact]
 	public void TheCreditsAndInstructionsPagesOpenFromSettingsAndLeadBack()
 	{
-		string screen = Game.Play(Game.Saved(), "wait 3\ntap Settings\nclick 300 520\nwait 0.1\nshow\nshow CreditInfo\nclick 640 640\nclick 900 520\nwait 0.1\nshow InstructionInfo\nshow CreditInfo\nclick 640 640\nwait 0.1\nshow\nshow Canvas");
+		string screen = Game.Play(Game.Saved(), Settings + "click 300 520\nwait 0.1\nshow\nshow CreditInfo\nclick 640 640\nclick 900 520\nwait 0.1\nshow InstructionInfo\nshow CreditInfo\nclick 640 640\nwait 0.1\nshow\nshow Canvas");
 		var screens = Game.Shown(screen, "scene");
 		Assert.DoesNotContain("qualityText", screens[0]);
 		Assert.Contains("CreditInfo: active", screen);

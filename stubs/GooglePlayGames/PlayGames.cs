@@ -91,8 +91,14 @@ namespace GooglePlayGames
 
 		public void SignOut() => user.authenticated = false;
 
+		// Signed out, the service refuses a report.
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
+			if (!user.authenticated)
+			{
+				callback(false);
+				return;
+			}
 			scores[board] = score;
 			Console.WriteLine("Play Games: score " + score + " posted to " + board);
 			callback(true);
@@ -100,6 +106,11 @@ namespace GooglePlayGames
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
+			if (!user.authenticated)
+			{
+				callback(false);
+				return;
+			}
 			if (progress >= 100)
 				achievements.Add(achievementID);
 			Console.WriteLine("Play Games: achievement " + achievementID + " at " + progress + "%");

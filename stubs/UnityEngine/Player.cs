@@ -263,8 +263,9 @@ namespace UnityEngine
 		static Dictionary<string, string> data;
 		static string FilePath => Environment.GetEnvironmentVariable("PLAYER_PREFS") is string p && p != "" ? p : "prefs.json";
 
+		// An empty file, as mktemp makes one, is an empty store.
 		public static void Load() =>
-			data = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+			data = File.Exists(FilePath) && File.ReadAllText(FilePath).Trim() != "" ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
 
 		static Dictionary<string, string> Data
 		{
