@@ -51,8 +51,13 @@ namespace Host
 				case "tap":
 					GameObject seen = Active(Rest(1));
 					Camera eye = Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-					if (seen != null && eye != null)
-						Once(() => Engine.touch = eye.WorldToScreenPoint(seen.transform.position), () => Engine.touch = null);
+					if (seen == null || eye == null)
+						break;
+					Vector3 point = eye.WorldToScreenPoint(seen.transform.position);
+					if (point.z <= 0 || point.x < 0 || point.x > Screen.width || point.y < 0 || point.y > Screen.height)
+						Console.WriteLine(Rest(1) + " is not on the screen");
+					else
+						Once(() => Engine.touch = point, () => Engine.touch = null);
 					break;
 				case "click":
 					Once(() => Engine.click = new Vector2(F(1), F(2)), () => Engine.click = null);
@@ -75,7 +80,8 @@ namespace Host
 					Engine.Frame();
 					break;
 				case "trigger":
-					Once(() => Cardboard.SDK.Triggered = true, () => Cardboard.SDK.Triggered = false);
+					// The gaze input module clicks what is looked at, and the scripts read the trigger too.
+					Once(() => { Cardboard.SDK.Triggered = true; if (gazed != null && gazed.gameObject.activeInHierarchy) gazed.Press(); }, () => Cardboard.SDK.Triggered = false);
 					break;
 				case "back":
 					Once(() => Cardboard.SDK.BackButtonPressed = true, () => Cardboard.SDK.BackButtonPressed = false);
@@ -155,7 +161,7 @@ namespace Host
 			{
 				TextMesh text = o.GetComponent<TextMesh>();
 				Renderer r = o.GetComponent<Renderer>();
-				if (text != null && text.text != "" && (r == null || r.enabled && r.material.GetAlpha() != 0))
+				if (text != null && !string.IsNullOrEmpty(text.text) && (r == null || r.enabled && r.material.GetAlpha() != 0))
 					Console.WriteLine("  " + o.name + ": " + text.text.Replace("\n", " / "));
 			}
 			foreach (string d in Engine.drawn)
@@ -189,7 +195,7 @@ namespace Host
 				Console.WriteLine("  " + (r.enabled ? "" : "hidden, ") + r.material);
 			TextMesh text = o.GetComponent<TextMesh>();
 			if (text != null)
-				Console.WriteLine("  text \"" + text.text.Replace("\n", " / ") + "\", " + text.color);
+				Console.WriteLine("  text \"" + (text.text ?? "").Replace("\n", " / ") + "\", " + text.color);
 			if (o.GetComponents<Component>().Length > 1)
 				Console.WriteLine("  " + string.Join(", ", o.GetComponents<Component>().Skip(1).Select(Describe)));
 		}

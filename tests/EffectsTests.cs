@@ -6,7 +6,7 @@ public class EffectsTests
 	public void TheScenesDecorationsGrowTurnFadeAndTintAsTheirScriptsSay()
 	{
 		string flight = Game.Play(Game.Saved(("VR", "0")), "wait 3\nshow Right\nshow Earth\nwait 5\nshow Right\nshow Earth\ngaze Right\nshow Right\ngaze Left\nshow Right\n"
-			+ "wait 5\nshow Right\ntap FreeFly\nwait 0.5\nshow LoadingScreen(Clone)\nwait 1\nshow LoadingScreen(Clone)\nwait 3\nshow Building\nwait 1\nshow Building\n"
+			+ "wait 5\nshow Right\n" + FreeFlightTests.FreeFly + "wait 0.5\nshow LoadingScreen(Clone)\nwait 1\nshow LoadingScreen(Clone)\nwait 3\nshow Building\nwait 1\nshow Building\n"
 			+ "press StartButton\naxis Horizontal 1\nwait 1\nshow Building\nbutton Boost\nshow Boost\nwait 0.1\nshow Boost");
 		var arrow = Game.Shown(flight, "Right:");
 		Assert.Contains("scale (1.00, 0.05, 1.00)", arrow[0]);

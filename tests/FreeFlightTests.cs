@@ -3,12 +3,13 @@ using Xunit;
 
 public class FreeFlightTests
 {
-	const string Start = "wait 3\ntap FreeFly\nwait 3\npress StartButton\n";
+	internal const string FreeFly = "tap Right\ntap Right\nwait 1\ntap FreeFly\n";
+	const string Start = "wait 3\n" + FreeFly + "wait 3\npress StartButton\n";
 
 	[Fact]
 	public void AFinishedRunShowsTheRingsAndTimesAndSetsANewRecord()
 	{
-		string screen = Game.Play(Game.Saved(), "wait 3\ntap FreeFly\nwait 2\nshow\nwait 1\nshow\npress StartButton\nwait 0.1\nshow\nwait 16.5\nshow\nshow Ship_UI");
+		string screen = Game.Play(Game.Saved(), "wait 3\nclick 100 690\n" + FreeFly + "wait 2\nshow\nwait 1\nshow\npress StartButton\nwait 0.1\nshow\nwait 16.5\nshow\nshow Ship_UI");
 		var screens = Game.Shown(screen, "scene");
 		Assert.StartsWith("scene 1 ", screens[0]);
 		Assert.StartsWith("scene 4 ", screens[1]);

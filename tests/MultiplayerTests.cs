@@ -3,7 +3,7 @@ using Xunit;
 
 public class MultiplayerTests
 {
-	const string Lobby = "wait 3\ntap Multiplayer\ntap Quickmatch\n";
+	const string Lobby = "wait 3\ntap Right\nwait 1\ntap Multiplayer\ntap Left\nwait 1\ntap Quickmatch\n";
 	internal const string Match = Lobby + "join p2 Bob\nwait 3\n";
 
 	[Fact]
@@ -22,7 +22,7 @@ public class MultiplayerTests
 	[Fact]
 	public void AnInvitationIsAcceptedFromItsButtonAndTheLobbysCancelLeavesTheRoom()
 	{
-		string screen = Game.Play(Game.Saved(), "wait 3\ntap Multiplayer\ntap InviteMatch\nwait 0.1\nshow\nclick 640 640\njoin p2 Bob\n"
+		string screen = Game.Play(Game.Saved(), "wait 3\ntap Right\nwait 1\ntap Multiplayer\nwait 1\ntap InviteMatch\nwait 0.1\nshow\nclick 640 640\njoin p2 Bob\n"
 			+ "invite p3 Cy\nwait 0.1\nshow\nclick 640 690\nwait 3\nshow");
 		var screens = Game.Shown(screen, "scene");
 		Assert.Contains("lobbyText: Waiting for player(s) to accept", screens[0]);
@@ -120,11 +120,12 @@ public class MultiplayerTests
 	[Fact]
 	public void ThreeKillsAtFullHealthSaveBothKillAchievementFlags()
 	{
-		string screen = Game.Play(Game.Saved(("VR", "0")), Lobby + "join p2 Bob\njoin p3 Cy\njoin p4 Di\nwait 3\npress StartText\nmsg p2 1 R T\nmsg p3 1 R T\nmsg p4 1 R T\n"
+		string screen = Game.Play(Game.Saved(("VR", "0")), Lobby + "join p2 Bob\njoin p3 Cy\njoin p4 Player 4\nwait 3\npress StartText\nmsg p2 1 R T\nmsg p3 1 R T\nmsg p4 1 R T\n"
 			+ "msg p3 1 U 0.0 0.0 100.0 1.0 0.0 0.0 0.0\nwait 0.2\nmsg p3 1 U 0.0 0.0 100.0 1.0 0.0 0.0 0.0\nwait 0.2\nbutton Fire\nbutton Fire\nbutton Fire\nbutton Fire\nmsg p3 1 U 0.0 100.0 0.0 1.0 0.0 0.0 0.0\n"
 			+ "msg p4 1 U 0.0 0.0 100.0 1.0 0.0 0.0 0.0\nwait 0.2\nmsg p4 1 U 0.0 0.0 100.0 1.0 0.0 0.0 0.0\nwait 0.2\nbutton Fire\nbutton Fire\nbutton Fire\nbutton Fire\nmsg p4 1 U 0.0 -100.0 0.0 1.0 0.0 0.0 0.0\nwait 0.2\n"
-			+ "button Fire\nbutton Fire\nbutton Fire\nbutton Fire\nwait 5.2\nshow\npress MainMenu\nwait 3.2");
+			+ "button Fire\nbutton Fire\nbutton Fire\nbutton Fire\nwait 5.2\nshow\nshow Name4\npress MainMenu\nwait 3.2");
 		Assert.Contains("Score1: 3", screen);
+		Assert.Contains("text \"\"", Game.Shown(screen, "Name4:")[0]);
 		Assert.Contains("CrashText: You Won!", screen);
 		Assert.Contains("Play Games: achievement ACHIEVEMENT_ID_KILL_3 at 100%", screen);
 		Assert.Contains("Play Games: achievement ACHIEVEMENT_ID_KILL2_HEALTH4 at 100%", screen);

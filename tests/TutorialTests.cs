@@ -5,7 +5,7 @@ public class TutorialTests
 	[Fact]
 	public void TheWholeCourseInVrEndsWithWellDoneAndExitSavesIt()
 	{
-		string screen = Game.Play(Game.Saved(), "wait 3\ntap Tutorial\nwait 3\npress Next\npress Next\npress Next\nshow\nhead 20 0 0\npress Recenter\npress Next\npress Next\npress Play\nwait 7\nshow Ship_UI\nwait 2\nshow\n"
+		string screen = Game.Play(Game.Saved(), "wait 3\nclick 100 690\ntap Tutorial\nwait 3\ngaze Next\ntrigger\npress Next\npress Next\nshow\nhead 20 0 0\ngaze Recenter\ntrigger\npress Next\npress Next\npress Play\nwait 7\nshow Ship_UI\nwait 2\nshow\n"
 			+ "press Next\npress Next\npress Next\npress Play\ntrigger\nshow AudioLeft\nshow AudioRight\nshow Particle(Clone)\ntrigger\ntrigger\nwait 0.5\nshow\n"
 			+ "press Next\npress Next\npress Next\npress Next\npress Play\nwait 2\ntrigger\nwait 0.1\nshow Particle(Clone)\nshow Asteroid1\nshow DeathMarker(Clone)\ntrigger\ntrigger\nwait 1.2\nshow\npress Exit\nwait 3.5\nshow");
 		var screens = Game.Shown(screen, "scene");
