@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			var copy = new GameObject(source.name, false) { tag = source.tag, activeSelf = source.activeSelf };
+			var copy = new GameObject(source.name, false, source.transform is RectTransform) { tag = source.tag, activeSelf = source.activeSelf };
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			copy.transform.localPosition = source.transform.localPosition;
