@@ -16,12 +16,15 @@ namespace Host
 		// Told true and false through its method toggle: a button's background while the button is gazed at, a stick button's tint while it is held.
 		public MonoBehaviour toggled;
 		public string toggle;
+		// Told SetRotate(false) while the button is gazed at and SetRotate(true) when the gaze leaves: a ship that turns with the head.
+		public MonoBehaviour steered;
 
 		public void Press() => Call(target, click, args);
 
 		public void Gaze(bool on)
 		{
 			Call(target, on ? "onGaze" : "offGaze", null, on ? "OnGazed" : "OffGaze");
+			Call(steered, "SetRotate", new object[] { !on });
 			Hold(on);
 		}
 
@@ -110,6 +113,9 @@ namespace Host
 
 		// A gazed button's background (CircleScaler, OvalScaler), which the event trigger scales in while the button is looked at.
 		static GameObject Scaled<T>(GameObject button) where T : MonoBehaviour, new() => Toggles(button, Add<T>(UI(button.name + "Background", button)), "ScaleCircleBackground");
+
+		// The ship's Recenter button, with its background.
+		static Clickable Recenter(MonoBehaviour ship) => Scaled<OvalScaler>(Click(Text("Recenter", "Recenter", ship.gameObject), ship, "Recentre")).GetComponent<Clickable>();
 
 		static CardboardAudioSource Audio(string name, GameObject parent = null) => Add<CardboardAudioSource>(Obj(name, parent));
 
@@ -244,6 +250,7 @@ namespace Host
 			radar.pointer = Engine.Prefab(Mesh("RadarPointer"));
 			radar.localPlayer = player;
 			Add<TrailRenderer>(Obj("Trail", player, 0, 0, -1));
+			Recenter(control).steered = control;
 			game.playerPrefab = Engine.Prefab(player);
 
 			GameObject opponent = Mesh("Opponent", tag: "Enemy");
@@ -303,7 +310,7 @@ namespace Host
 			control.pointer = Engine.Prefab(Mesh("RadarPointer"));
 			control.deathMarker = Engine.Prefab(Mesh("DeathMarker"));
 			Mesh("Ship_UI", ship, 0, 0, 0.5f);
-			Scaled<OvalScaler>(Click(Text("Recenter", "Recenter", ship), control, "Recentre"));
+			Recenter(control);
 			Rig(ship, "Fire");
 			for (int i = 1; i <= 4; i++)
 				Solid("Ring" + i, 8, true, null, 0, 0, 50 * i, "Ring");
@@ -326,6 +333,7 @@ namespace Host
 			ship.musicRight = musicRight;
 			ship.VRHelpText = Text("VRHelpText", "Pull the trigger to boost");
 			Mesh("Ship_UI", player, 0, 0, 0.5f);
+			Recenter(ship).steered = ship;
 			manager.smoke = Obj("Smoke", player);
 			Add<ParticleSystem>(manager.smoke);
 			manager.smoke.SetActive(false);

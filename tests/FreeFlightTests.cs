@@ -46,9 +46,9 @@ public class FreeFlightTests
 	}
 
 	[Fact]
-	public void BoostRampsTheThrustUpOverTwoSecondsAndDownOverHalfASecond()
+	public void BoostRampsTheThrustUpOverTwoSecondsAndDownOverHalfASecondAndRecenterStopsTheHeadsTurn()
 	{
-		string screen = Game.Play(Game.Saved(), Start + "trigger\nwait 1\nshow TurboText\nwait 1.5\nshow Player\nwait 1\nshow Player\ntrigger\nwait 0.25\nshow TurboText\nwait 0.5\nshow TurboText\nshow Player\nwait 1\nshow Player");
+		string screen = Game.Play(Game.Saved(), Start + "trigger\nwait 1\nshow TurboText\nwait 1.5\nshow Player\nwait 1\nshow Player\ntrigger\nwait 0.25\nshow TurboText\nwait 0.5\nshow TurboText\nshow Player\nwait 1\nshow Player\n" + Game.Recenter("Player"));
 		var turbo = Game.Shown(screen, "TurboText:");
 		var player = Game.Shown(screen, "Player:");
 		Assert.Contains("_Alpha 0.50", turbo[0]);
@@ -56,6 +56,7 @@ public class FreeFlightTests
 		Assert.Contains("_Alpha 0.00", turbo[2]);
 		Assert.Equal(50, Z(player[1]) - Z(player[0]), 0);
 		Assert.Equal(25, Z(player[3]) - Z(player[2]), 0);
+		Game.HeldAfterRecenter(screen, "Player");
 	}
 
 	static float Z(string shown) => Game.Position(shown)[2];

@@ -32,6 +32,13 @@ public static class Game
 	// The world position that show printed for an object.
 	public static float[] Position(string shown) => shown.Split("position (")[1].Split(")")[0].Split(", ").Select(float.Parse).ToArray();
 
+	// With VR on: the head turned 30 degrees turns the ship, the Recenter button clears the pose, and looking at the button holds the heading with the head turned again.
+	public static string Recenter(string ship) => $"head 30 0 0\nwait 0.5\nshow {ship}\npress Recenter\nwait 0.5\nshow {ship}\nhead 30 0 0\ngaze Recenter\nwait 0.5\nshow {ship}";
+
+	// The ship held the heading that the turned head gave it, each time the Recenter commands showed it.
+	public static void HeldAfterRecenter(string screen, string ship) =>
+		Assert.All(Shown(screen, ship + ":").TakeLast(3), shown => Assert.Contains("rotation (0.00, 45.00, 0.00)", shown));
+
 	public static string Play(string prefs, string commands)
 	{
 		var start = new ProcessStartInfo("dotnet", "\"" + typeof(Host.Program).Assembly.Location + "\"")

@@ -71,10 +71,10 @@ public class MultiplayerTests
 	}
 
 	[Fact]
-	public void UpdatesMoveOpponentsSmoothlyAndTheTargetMarkerStandsBesideTheHead()
+	public void UpdatesMoveOpponentsSmoothlyAndTheTargetMarkerStandsBesideTheHeadAndRecenterStopsTheHeadsTurn()
 	{
 		string screen = Game.Play(Game.Saved(), Match + "press StartText\nmsg p2 1 R T\nwait 1\nshow\nmsg p2 1 U 30.0 0.0 150.0 1.0 0.0 0.0 0.0\nwait 0.08\nshow Opponent(Clone)\n"
-			+ "wait 0.2\nshow Opponent(Clone)\nshow Target(Clone)\nshow Head\nshow RadarPointer(Clone)");
+			+ "wait 0.2\nshow Opponent(Clone)\nshow Target(Clone)\nshow Head\nshow RadarPointer(Clone)\n" + Game.Recenter("Player(Clone)"));
 		Assert.Matches(@"sent 1 U .* \(x[67],", Game.Shown(screen, "scene")[0]);
 		Assert.InRange(Game.Position(Game.Shown(screen, "Opponent(Clone):")[0])[0], 10, 20);
 		Assert.InRange(Game.Position(Game.Shown(screen, "Opponent(Clone):")[1])[0], 27, 30);
@@ -82,6 +82,7 @@ public class MultiplayerTests
 		Assert.Equal(3, System.MathF.Sqrt(target.Zip(head, (a, b) => (a - b) * (a - b)).Sum()), 1);
 		Assert.True(target[2] > head[2]);
 		Assert.Contains("RadarPointer(Clone): active", screen);
+		Game.HeldAfterRecenter(screen, "Player(Clone)");
 	}
 
 	[Fact]
