@@ -264,8 +264,11 @@ namespace UnityEngine
 		static string FilePath => Environment.GetEnvironmentVariable("PLAYER_PREFS") is string p && p != "" ? p : "prefs.json";
 
 		// An empty file, as mktemp makes one, is an empty store.
-		public static void Load() =>
-			data = File.Exists(FilePath) && File.ReadAllText(FilePath).Trim() != "" ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+		public static void Load()
+		{
+			string saved = File.Exists(FilePath) ? File.ReadAllText(FilePath) : "";
+			data = saved.Trim() != "" ? JsonSerializer.Deserialize<Dictionary<string, string>>(saved) : new Dictionary<string, string>();
+		}
 
 		static Dictionary<string, string> Data
 		{
