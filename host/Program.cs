@@ -67,15 +67,17 @@ namespace Host
 					break;
 				case "press":
 				case "gaze":
-					Clickable button = Active(Rest(1))?.GetComponent<Clickable>();
-					if (button == null)
+					// A bare gaze looks away, at nothing.
+					bool away = w.Length == 1 && w[0] == "gaze";
+					Clickable button = away ? null : Active(Rest(1))?.GetComponent<Clickable>();
+					if (button == null && !away)
 						break;
 					if (w[0] == "press")
 						button.Press();
 					else
 					{
 						gazed?.Gaze(false);
-						(gazed = button).Gaze(true);
+						(gazed = button)?.Gaze(true);
 					}
 					Engine.Frame();
 					break;

@@ -32,12 +32,16 @@ public static class Game
 	// The world position that show printed for an object.
 	public static float[] Position(string shown) => shown.Split("position (")[1].Split(")")[0].Split(", ").Select(float.Parse).ToArray();
 
-	// With VR on: the head turned 30 degrees turns the ship, the Recenter button clears the pose, and looking at the button holds the heading with the head turned again.
-	public static string Recenter(string ship) => $"head 30 0 0\nwait 0.5\nshow {ship}\npress Recenter\nwait 0.5\nshow {ship}\nhead 30 0 0\ngaze Recenter\nwait 0.5\nshow {ship}";
+	// With VR on: the head turned 30 degrees turns the ship, the Recenter button clears the pose, looking at the button holds the heading with the head turned again, and looking away lets the head turn it on.
+	public static string Recenter(string ship) => $"head 30 0 0\nwait 0.5\nshow {ship}\npress Recenter\nwait 0.5\nshow {ship}\nhead 30 0 0\ngaze Recenter\nwait 0.5\nshow {ship}\npress Recenter\ngaze\nhead 30 0 0\nwait 0.5\nshow {ship}";
 
-	// The ship held the heading that the turned head gave it, each time the Recenter commands showed it.
-	public static void HeldAfterRecenter(string screen, string ship) =>
-		Assert.All(Shown(screen, ship + ":").TakeLast(3), shown => Assert.Contains("rotation (0.00, 45.00, 0.00)", shown));
+	// The ship held the heading that the turned head gave it, each time the Recenter commands showed it, until the gaze left the button.
+	public static void HeldAfterRecenter(string screen, string ship)
+	{
+		var shown = Shown(screen, ship + ":").TakeLast(4).ToList();
+		Assert.All(shown.Take(3), held => Assert.Contains("rotation (0.00, 45.00, 0.00)", held));
+		Assert.Contains("rotation (0.00, 90.00, 0.00)", shown[3]);
+	}
 
 	public static string Play(string prefs, string commands)
 	{
