@@ -29,7 +29,6 @@ public class PostDeathContoller : MonoBehaviour
 	{
 		gameController = GameObject.Find ("GameManager").GetComponent<GameContoller> ();
 		cardboardTrasform = GameObject.Find ("CardboardMain").transform;
-		crashed = false;
 		startTime = Time.time;
 		location = 0;
 		// Own ID goes first and is skipped in the loop, so each participant appears once and index

@@ -119,6 +119,15 @@ public class MultiplayerTests
 	}
 
 	[Fact]
+	public void AShipThatDiesCrashingIntoTheLevelStaysWhereItCrashed()
+	{
+		string screen = Game.Play(Game.Saved(("VR", "0")), Match + "press StartText\nmsg p2 1 R T\naxis Vertical 1\nwait 0.18\naxis Vertical 0\nwait 6\nshow Player(Clone)\nwait 1\nshow Player(Clone)");
+		var ship = Game.Shown(screen, "Player(Clone):");
+		Assert.Contains("PlayerController off", ship[0]);
+		Assert.Equal(Game.Position(ship[0]), Game.Position(ship[1]));
+	}
+
+	[Fact]
 	public void ThreeKillsAtFullHealthSaveBothKillAchievementFlags()
 	{
 		string screen = Game.Play(Game.Saved(("VR", "0")), Lobby + "join p2 Bob\njoin p3 Cy\njoin p4 Player 4\nwait 3\npress StartText\nmsg p2 1 R T\nmsg p3 1 R T\nmsg p4 1 R T\n"
