@@ -337,8 +337,8 @@ public class MenuController : MonoBehaviour, MPLobbyListener {
 				//multiplayer
 				if(_showLobby){
 					cancelText.text = "Cancel";
-					// While the lobby box is open, world taps are blocked. Only the cancel button
-					// below can clear it again.
+					// While the lobby box is open, world taps are blocked. The cancel button below
+					// and HideLobby clear it again.
 					canClickL = false;
 					GUI.DrawTexture(new Rect (Screen.width * 0.25f, Screen.height * 0.4f, Screen.width * 0.5f, Screen.height * 0.2f), lobbyTex);
 					lobbyText.text = _lobbyMessage;
@@ -347,6 +347,7 @@ public class MenuController : MonoBehaviour, MPLobbyListener {
 						// Cancelling leaves the match on the multiplayer side as well as hiding
 						// the box.
 						MultiplayerController.Instance.LeaveGame();
+						CancelInvoke ("TakingTooLongNotice");
 						canClickL = true;
 						lobbyText.text = string.Empty;
 						cancelText.text = string.Empty;
@@ -720,8 +721,8 @@ public class MenuController : MonoBehaviour, MPLobbyListener {
 		_showLobby = true;
 		_lobbyMessage = "Connecting to the server";
 		MultiplayerController.Instance.StartMatchMaking();
-		// If matchmaking has not finished, the lobby text changes after 60 seconds. This Invoke is
-		// never cancelled, so it can still fire after the lobby closes.
+		// If matchmaking has not finished, the lobby text changes after 60 seconds. Cancelling the
+		// lobby cancels it.
 		Invoke ("TakingTooLongNotice", 60f);
 	}
 	
@@ -744,6 +745,7 @@ public class MenuController : MonoBehaviour, MPLobbyListener {
 	{
 		_lobbyMessage = string.Empty;
 		_showLobby = false;
+		canClickL = true;
 	}
 	
 	public void ShowLobby()

@@ -154,6 +154,7 @@ namespace UnityEngine
 		internal bool started;
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.behaviour == this && i.method == methodName);
 	}
 
 	public class Transform : Component
