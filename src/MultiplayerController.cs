@@ -163,8 +163,9 @@ public class MultiplayerController : RealTimeMultiplayerListener {
 		// Auto-accepted invitations join at once; others are kept in mIncomingInvitation until
 		// accepted by id.
 		if (shouldAutoAccept) {
-			// Needs lobbyListener set, since it is called without a null check.
-			lobbyListener.ShowLobby ();
+			if (lobbyListener != null) {
+				lobbyListener.ShowLobby ();
+			}
 			PlayGamesPlatform.Instance.RealTime.AcceptInvitation (invitation.InvitationId, this);
 			ShowMPStatus ("Accepting Invitation");
 		} else {
