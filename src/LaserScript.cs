@@ -3,10 +3,12 @@ using UnityEngine;
 public class LaserScript : MonoBehaviour {
 
 	private Vector3 startPos;
+	private Vector3 endPos;
 
 	public void SetLength(Vector3 start, Vector3 end){
 		GetComponent<LineRenderer> ().enabled = true;
 		startPos = start;
+		endPos = end;
 		GetComponent<LineRenderer> ().SetPosition (0, start);
 		GetComponent<LineRenderer> ().SetPosition (1, end);
 	}
@@ -14,8 +16,8 @@ public class LaserScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		GetComponent<LineRenderer> ().SetPosition (0, startPos);
-		// Moves the tail 2 units forward per frame so the beam seems to travel toward its fixed
-		// end.
-		startPos += 2f * transform.forward;
+		// Moves the tail 120 units a second toward the fixed end, so the beam seems to travel
+		// there, and stops it at the end.
+		startPos += Vector3.ClampMagnitude (endPos - startPos, 120f * Time.deltaTime);
 	}
 }
