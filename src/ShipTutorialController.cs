@@ -359,7 +359,7 @@ public class ShipTutorialController : MonoBehaviour
 				asteroidList [x].GetComponent<ExplodeAsteroid> ().Done = true;
 			} else {
 				//keep asteroid in the same place
-				pointerList [x].transform.localPosition = Vector3.ClampMagnitude ((asteroidList [x].transform.position - transform.position) / 2500, .15f);
+				pointerList [x].transform.localPosition = Vector3.ClampMagnitude ((asteroidList [x].transform.position - center.transform.position) / 2500, .15f);
 				pointerList [x].transform.localRotation = asteroidList [x].transform.rotation;
 			}
 			
