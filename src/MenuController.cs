@@ -383,9 +383,7 @@ public class MenuController : MonoBehaviour, MPLobbyListener {
 						if(!_showLobby){
 							SignOut ();
 							if(isMenuUp){
-								// This uses the same 4.15 as shiftHeight. If one changes, the
-								// other must change too, or the menu drifts off its rows.
-								newMenuPos += 4.15f * Vector3.up;
+								newMenuPos += shiftHeight * Vector3.up;
 								isMenuUp = false;
 							}
 						}
@@ -441,7 +439,7 @@ public class MenuController : MonoBehaviour, MPLobbyListener {
 				
 				//score text
 				canClickS = true;
-				scoreText.text = "Ships Destroyed: " + GameSaver.Instance.Load("kills").ToString() + " | Wins: " + GameSaver.Instance.Load("wins");
+				scoreText.text = "Ships Destroyed: " + GameSaver.Instance.Load("kills") + " | Wins: " + GameSaver.Instance.Load("wins");
 			}
 
 			//settings menu stuff
@@ -686,7 +684,7 @@ public class MenuController : MonoBehaviour, MPLobbyListener {
 				} 
 				else {
 					Debug.Log ("Loading loading Screen");
-					GameObject o = Instantiate (loadingScreen, loadVRPointer.position + new Vector3(0, 0, 0), loadVRPointer.rotation) as GameObject;
+					GameObject o = Instantiate (loadingScreen, loadVRPointer.position, loadVRPointer.rotation) as GameObject;
 					Debug.Log ("Loaded loading Screen");
 					o.transform.localScale = new Vector3 (0.2f, 0.2f, 1);
 					Debug.Log ("Transformed loading Screen");
