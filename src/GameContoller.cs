@@ -576,7 +576,7 @@ public class GameContoller : MonoBehaviour, MPUpdateListener
 				if (allPlayers [i].ParticipantId == _myParticipantId) {
 					aliasList [_myParticipantId] = localPlayer.GetComponent<PlayerController> ().Alias;
 				} else {
-					aliasList [allPlayers [i].ParticipantId] = _opponentScripts [allPlayers [i].ParticipantId].GetComponent<EnemyController> ().Alias;
+					aliasList [allPlayers [i].ParticipantId] = _opponentScripts [allPlayers [i].ParticipantId].Alias;
 				}
 			}
 		}
