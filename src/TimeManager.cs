@@ -233,7 +233,7 @@ public class TimeManager : MonoBehaviour {
 
 		smoke.SetActive (true);
 		player.GetComponent<FreeShipController> ().enabled = false;
-		GameObject newCrashMenu = Instantiate (crashMenu, player.transform.position, player.transform.rotation) as GameObject;
+		Instantiate (crashMenu, player.transform.position, player.transform.rotation);
 		crashedDisplay.text = "Crashed";
 		GameSaver.Instance.Save ("menuLocationX", "2");
 	}
