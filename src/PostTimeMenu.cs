@@ -23,16 +23,16 @@ public class PostTimeMenu : MonoBehaviour {
 		timeText.text = manager.GetComponent<TimeManager>().Seconds.ToString("0.00");
 		penalty.text = manager.GetComponent<TimeManager> ().Fails.ToString () + " X 2";
 		// 40.5 s with 3 missed rings gives 46.5 s.
-		float temp = manager.GetComponent<TimeManager> ().Seconds + (2 * manager.GetComponent<TimeManager> ().Fails);
-		adjusted.text = temp.ToString ("0.00");
+		float adjustedTime = manager.GetComponent<TimeManager> ().Seconds + (2 * manager.GetComponent<TimeManager> ().Fails);
+		adjusted.text = adjustedTime.ToString ("0.00");
 
 		// This board gets whole seconds, truncated, so 46.5 posts 46.
-		MultiplayerController.Instance.PostScore(leaderboardID, (int)temp);
+		MultiplayerController.Instance.PostScore(leaderboardID, (int)adjustedTime);
 
 		// Assumes a saved "bestTime" that parses as a float; otherwise Parse throws and the record
 		// is not checked.
-		if (temp < float.Parse(GameSaver.Instance.Load ("bestTime"))) {
-			GameSaver.Instance.Save ("bestTime", temp.ToString());
+		if (adjustedTime < float.Parse(GameSaver.Instance.Load ("bestTime"))) {
+			GameSaver.Instance.Save ("bestTime", adjustedTime.ToString());
 			manager.GetComponent<TimeManager> ().NewRecord ();
 		}
 	}
