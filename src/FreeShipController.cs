@@ -90,24 +90,24 @@ public class FreeShipController : MonoBehaviour {
 		{
 			// Boost ramps thrust 25 to 50 over 2 s; release ramps back over 0.5 s. At 1 s into a
 			// boost thrust is 37.5 and the turbo text is half visible.
-			float temp = (Time.time - shiftTime) / accelerateTime;
+			float lerp = (Time.time - shiftTime) / accelerateTime;
 			// After the ramp ends thrust stays at its last computed value rather than snapping to
 			// the target.
-			if (temp <= 1) 
+			if (lerp <= 1) 
 			{
-				thrust = normalthrust * (1f - temp) + turboThrust * temp;
-				turboText.GetComponent<MeshRenderer> ().material.SetFloat ("_Alpha", temp);
+				thrust = normalthrust * (1f - lerp) + turboThrust * lerp;
+				turboText.GetComponent<MeshRenderer> ().material.SetFloat ("_Alpha", lerp);
 			}
 		} 
 		else 
 		{
 			// Before any boost shiftTime is zero, so this branch is already past 1 and leaves
 			// thrust at 25.
-			float temp = (Time.time - shiftTime) / decelerateTime;
-			if (temp <= 1) 
+			float lerp = (Time.time - shiftTime) / decelerateTime;
+			if (lerp <= 1) 
 			{
-				thrust = normalthrust * temp + turboThrust * (1f - temp);
-				turboText.GetComponent<MeshRenderer> ().material.SetFloat ("_Alpha", 1f - temp);
+				thrust = normalthrust * lerp + turboThrust * (1f - lerp);
+				turboText.GetComponent<MeshRenderer> ().material.SetFloat ("_Alpha", 1f - lerp);
 			}
 		}
 	}
