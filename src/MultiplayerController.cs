@@ -131,7 +131,7 @@ public class MultiplayerController : RealTimeMultiplayerListener {
 			// The true argument asks for a silent sign-in, so no sign-in screen is shown.
 			PlayGamesPlatform.Instance.Authenticate ((bool success) => {
 				if (success) {
-					Debug.Log ("Silently signed in! Welcome " + (PlayGamesPlatform.Instance.localUser as IUserProfile).userName);
+					Debug.Log ("Silently signed in! Welcome " + PlayGamesPlatform.Instance.localUser.userName);
 				} else {
 					Debug.Log ("Oh... we're not signed in.");
 				}
